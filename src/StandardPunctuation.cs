@@ -149,11 +149,12 @@ namespace Symenex.EditingMistakes
             menuInfo.Add("Ignore", new object[2] { new Function_Bool_1P_GroupWordsIQ(_ignoreErrorHandler.Ignore), new Function_Bool_1P_GroupWordsIQ(CheckIfNavigationActive) });
             menuCommands.Add(1, menuInfo);
 
-            // The same dictionary instance is stored under keys 1, 2 and 3, so every key sees all
-            // three commands.
+            // Each menu position gets a dictionary of its own, holding its one command.
+            menuInfo = new Dictionary<string, object[]>();
             menuInfo.Add("Use Open Punctuation", new object[2] { new Function_Bool_1P_GroupWordsIQ(UseOpenPunctuation), new Function_Bool_1P_GroupWordsIQ(CheckIfNavigationActive) });
             menuCommands.Add(2, menuInfo);
 
+            menuInfo = new Dictionary<string, object[]>();
             menuInfo.Add("Replace Manually", new object[2] { new Function_Bool_1P_GroupWordsIQ(ReplaceManually), new Function_Bool_1P_GroupWordsIQ(CheckIfNavigationActive) });
             menuCommands.Add(3, menuInfo);
             
