@@ -46,14 +46,14 @@ namespace Symenex.EditingMistakes.IgnoredAbbreviationsWithPunctuation
 		}
 
 		/// <summary>
-		/// Reads every TermsUsedNotDefinedIgnoredError block in order. Input with no start tag
-		/// gives an empty list.
+		/// Reads every AbbreviationCheckerIgnoredError block, as IgnoredErrorXmlDocCreator writes
+		/// them, in order. Input with no start tag gives an empty list.
 		/// </summary>
 		public override IEnumerable<IgnoredItem> GetIgnoredItems(string ignoredItemXml)
 		{
 			var ignoredAbbreviationWithPunctuationList = new List<IgnoredAbbreviationWithPunctuation>();
-			string terminologyIgnoredXmlErrorLooStartTag = string.Format("{0}TermsUsedNotDefinedIgnoredError{1}", "&lt;", "&gt;");
-			string terminologyIgnoredXmlErrorLooEndTag = string.Format("{0}/TermsUsedNotDefinedIgnoredError{1}", "&lt;", "&gt;");
+			string terminologyIgnoredXmlErrorLooStartTag = string.Format("{0}AbbreviationCheckerIgnoredError{1}", "&lt;", "&gt;");
+			string terminologyIgnoredXmlErrorLooEndTag = string.Format("{0}/AbbreviationCheckerIgnoredError{1}", "&lt;", "&gt;");
 			int indexOfStartTagToUse = ignoredItemXml.IndexOf(terminologyIgnoredXmlErrorLooStartTag, StringComparison.Ordinal);
 			int indexOfEndTagToUse = ignoredItemXml.IndexOf(terminologyIgnoredXmlErrorLooEndTag, StringComparison.Ordinal);
 			var itemXmlToParse = ignoredItemXml;
