@@ -51,20 +51,20 @@ namespace Symenex.EditingMistakes
                     Hashtable hashtableAbbreviations;
                     // A missing side-filter section falls back to an empty table, which excludes
                     // nothing.
-                    if (dataObjectIQ.SideFiltersRun.ContainsKey(eSideFilterType.SpecialSectionKeyWords) &&
-                        dataObjectIQ.SideFiltersRun[eSideFilterType.SpecialSectionKeyWords].ContainsKey("Abbreviations"))
+                    if (dataObjectIQ.SideFiltersRun.ContainsKey(eSideFilterType.StandardPunctuation) &&
+                        dataObjectIQ.SideFiltersRun[eSideFilterType.StandardPunctuation].ContainsKey("Abbreviations"))
                     {
-                        hashtableAbbreviations = (Hashtable)dataObjectIQ.SideFiltersRun[eSideFilterType.SpecialSectionKeyWords]["Abbreviations"][eSideFilterTriggersCollectionType.IGNORE_ERRORS];
+                        hashtableAbbreviations = (Hashtable)dataObjectIQ.SideFiltersRun[eSideFilterType.StandardPunctuation]["Abbreviations"][eSideFilterTriggersCollectionType.Basic];
                     }
                     else
                     {
                         hashtableAbbreviations = new Hashtable();
                     }
                     Hashtable hashtableTitles;
-                    if (dataObjectIQ.SideFiltersRun.ContainsKey(eSideFilterType.SpecialSectionKeyWords) &&
-                        dataObjectIQ.SideFiltersRun[eSideFilterType.SpecialSectionKeyWords].ContainsKey("Titles"))
+                    if (dataObjectIQ.SideFiltersRun.ContainsKey(eSideFilterType.StandardPunctuation) &&
+                        dataObjectIQ.SideFiltersRun[eSideFilterType.StandardPunctuation].ContainsKey("Titles"))
                     {
-                        hashtableTitles = (Hashtable)dataObjectIQ.SideFiltersRun[eSideFilterType.SpecialSectionKeyWords]["Titles"][eSideFilterTriggersCollectionType.IGNORE_ERRORS];
+                        hashtableTitles = (Hashtable)dataObjectIQ.SideFiltersRun[eSideFilterType.StandardPunctuation]["Titles"][eSideFilterTriggersCollectionType.Basic];
                     }
                     else
                     {

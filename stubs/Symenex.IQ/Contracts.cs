@@ -15,9 +15,9 @@ namespace Symenex.IQ.Build
 
     public enum eDescriptionSubType { NONE }
 
-    public enum eSideFilterType { StandardPunctuation, SpecialSectionKeyWords }
+    public enum eSideFilterType { StandardPunctuation }
 
-    public enum eSideFilterTriggersCollectionType { Basic, IGNORE_ERRORS }
+    public enum eSideFilterTriggersCollectionType { Basic }
 
     public enum eDocumentObject { WORD, DOC_UT_TERMS_USED_NOT_DEFINED }
 

@@ -34,7 +34,8 @@ namespace Symenex.IQ.Build
 
         public static FileInfo MASTER_DATA_STORAGE_FILE
         {
-            get { return new FileInfo(Path.Combine(Path.GetDirectoryName(typeof(TermDefinitionStorage).Assembly.Location), "TermDefinitionStorage.xml")); }
+            // CodeBase is where the assembly was installed, also when it runs from a shadow copy.
+            get { return new FileInfo(Path.Combine(Path.GetDirectoryName(new Uri(typeof(TermDefinitionStorage).Assembly.CodeBase).LocalPath), "TermDefinitionStorage.xml")); }
         }
 
         public DataTable SideFilter { get; private set; }
