@@ -93,6 +93,10 @@ namespace Symenex.EditingMistakes.Host
                 if (args[i] == "settings")
                 {
                     new RibbonCallbacks().ShowSettingsDialog();
+                    // Opened again, so that the next search runs with the settings just saved.
+                    host.DocumentIQ.Save();
+                    host = new EditingMistakesHost(args[0], Console.Out);
+                    host.Run();
                     continue;
                 }
                 string label = MenuLabels[args[i]];
