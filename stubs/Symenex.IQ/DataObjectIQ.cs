@@ -80,16 +80,13 @@ namespace Symenex.IQ.Build
     /// <summary>A description with its instances: definition group, then its instance groups.</summary>
     public class DescriptionIQ
     {
-        /// <summary>Keeps the type; the engine's other settings are not used here.</summary>
+        /// <summary>The engine's settings of a description are not used here.</summary>
         public DescriptionIQ(DataObjectIQ dataObjectIQ, string text1, string text2, string text3, string text4,
             bool option1, bool option2, bool option3, bool option4, bool option5, eDescriptionType type,
             eDescriptionSubType subType, bool option6, string detail1, string detail2, string detail3)
         {
-            Type = type;
             Instances = new Dictionary<GroupWordsIQ, Dictionary<GroupWordsIQ, GroupWordsIQ>>();
         }
-
-        public eDescriptionType Type { get; private set; }
 
         public Dictionary<GroupWordsIQ, Dictionary<GroupWordsIQ, GroupWordsIQ>> Instances { get; private set; }
 
@@ -117,11 +114,9 @@ namespace Symenex.IQ.Build
     {
         public DataResult(string id, Dispatcher dispatcher)
         {
-            Id = id;
             Results = new Dictionary<GroupWordsIQ, GroupWordsIQ>();
         }
 
-        public string Id { get; private set; }
         public string Header { get; set; }
 
         /// <summary>Menu position, then the entry's label and its action and enable check.</summary>

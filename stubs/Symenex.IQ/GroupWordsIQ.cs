@@ -123,7 +123,7 @@ namespace Symenex.IQ.Build
         public override bool Equals(object obj)
         {
             GroupWordsIQ other = obj as GroupWordsIQ;
-            if (other == null || Words.Count == 0 != (other.Words.Count == 0) || Text != other.Text)
+            if (other == null || (Words.Count == 0) != (other.Words.Count == 0) || Text != other.Text)
             {
                 return false;
             }
