@@ -126,7 +126,7 @@ namespace Symenex.EditingMistakes
                 GroupWordsIQ flaggedGroupWordsIQ = new GroupWordsIQ(abbreviationIQ.Words, eGroupWordsIQType.STANDARD_PUNCTUATION, dispatcher);
 
                 flaggedGroupWordsIQ.Type = eGroupWordsIQType.STANDARD_PUNCTUATION;
-                if (!textGroupWordsIQ.Children.ContainsKey(flaggedGroupWordsIQ))
+                if (!existingTextGroupWordsIQ.Children.ContainsKey(flaggedGroupWordsIQ))
                 {
                     existingTextGroupWordsIQ.AddGroupWordsIQ(flaggedGroupWordsIQ);
                 }
@@ -189,6 +189,7 @@ namespace Symenex.EditingMistakes
                     }
                     processed = true;
                 }
+                frmReplaceManually.Dispose();
             }
             return processed;
         }

@@ -110,7 +110,7 @@ namespace Symenex.IQ.Build
         public void AddGroupWordsIQ(GroupWordsIQ child)
         {
             child.Parent = this;
-            Children[child] = child;
+            Children.Add(child, child);
         }
 
         public GroupWordsIQ CreateCopy()

@@ -1,4 +1,5 @@
 using System.Linq;
+using Symenex.EditingMistakes.Host;
 using Symenex.IQ.Build;
 using Xunit;
 
@@ -12,13 +13,18 @@ namespace Symenex.EditingMistakes.Tests
             using (TestDocument document = new TestDocument("The U.S.A. and e.g. this.", "Back in the U.S.A. again."))
             {
                 TestDocument.ResetSettings(search: true);
-                DataResult result = document.Open().DataResult;
+                EditingMistakesHost host = document.Open();
+                DataResult result = host.DataResult;
 
                 Assert.Equal("Standard punctuation", result.Header);
                 var entries = result.Results.Keys.OrderBy(group => group, result.ResultComparisonGroups).ToList();
                 Assert.Equal(new[] { "U.S.A.", "e.g." }, entries.Select(group => group.Text));
                 Assert.Equal(new[] { "0", "1" }, entries[0].Children.Keys.Select(child => child.FirstWord.Position.Id).OrderBy(id => id));
                 Assert.Single(entries[1].Children);
+
+                // A second pass over the same paragraphs, as on re-analysis, adds no duplicates.
+                new StandardPunctuation().Process(result, host.DocumentIQ, host.DataObjectIQ, null);
+                Assert.Equal(2, entries[0].Children.Count);
 
                 Assert.Equal(new[] { 1, 2, 3 }, result.DataDelegates.Keys.OrderBy(key => key));
                 Assert.Equal(new[] { "Ignore", "Use Open Punctuation", "Replace Manually" },
