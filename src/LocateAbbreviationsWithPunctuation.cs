@@ -158,16 +158,16 @@ namespace Symenex.EditingMistakes
         {
             // The list is built and loaded only once per run data store. Later runs reuse it
             // together with its mapped entries.
-            if (dataObjectIQ.GetRunData("IGNORED_ABBREVIATIONS_WITH_STANDARD_PUNCTUATION_LIST") == null)
+            if (dataObjectIQ.GetRunData(Common.IGNORED_ABBREVIATIONS_WITH_STANDARD_PUNCTUATION_LIST) == null)
             {
-                XNamespace ignoredXNamespace = (XNamespace)"Symenex.EditingMistakes.IgnoredErrors";
+                XNamespace ignoredXNamespace = "Symenex.EditingMistakes.IgnoredErrors";
                 IgnoredErrorXmlDocCreator ignoredErrorXmlDocCreator = new IgnoredErrorXmlDocCreator(ignoredXNamespace);
                 IgnoredAbbreviationWithPunctuationFactory ignoredAbbreviationWithPunctuationFactory = new IgnoredAbbreviationWithPunctuationFactory();
                 IgnoredAbbreviationWithPunctuationListAdapter adapter = new IgnoredAbbreviationWithPunctuationListAdapter
                     (documentIQ, ignoredXNamespace, ignoredAbbreviationWithPunctuationFactory, ignoredErrorXmlDocCreator);
                 IgnoredAbbreviationWithPunctuationList ignoredAbbreviationWithPunctuationList = new IgnoredAbbreviationWithPunctuationList(adapter);
                 ignoredAbbreviationWithPunctuationList.LoadIgnoredItems();
-                dataObjectIQ.SetRunData("IGNORED_ABBREVIATIONS_WITH_STANDARD_PUNCTUATION_LIST", ignoredAbbreviationWithPunctuationList);
+                dataObjectIQ.SetRunData(Common.IGNORED_ABBREVIATIONS_WITH_STANDARD_PUNCTUATION_LIST, ignoredAbbreviationWithPunctuationList);
             }
         }
 
@@ -177,10 +177,10 @@ namespace Symenex.EditingMistakes
         private static void GetCachedIgnoredErrorLists(DataObjectIQ dataObjectIQ, out IgnoredAbbreviationWithPunctuationList ignoredAbbreviationWithPunctuationList)
         {
             // CreateAndCacheIgnoredErrorList must have run first, otherwise this throws.
-            ignoredAbbreviationWithPunctuationList = (IgnoredAbbreviationWithPunctuationList)dataObjectIQ.GetRunData("IGNORED_ABBREVIATIONS_WITH_STANDARD_PUNCTUATION_LIST");
+            ignoredAbbreviationWithPunctuationList = (IgnoredAbbreviationWithPunctuationList)dataObjectIQ.GetRunData(Common.IGNORED_ABBREVIATIONS_WITH_STANDARD_PUNCTUATION_LIST);
             if (ignoredAbbreviationWithPunctuationList == null)
             {
-                throw new ArgumentNullException(String.Format("{0} not set in dataObjectIQ", "IGNORED_ABBREVIATIONS_WITH_STANDARD_PUNCTUATION_LIST"));
+                throw new ArgumentNullException(String.Format("{0} not set in dataObjectIQ", Common.IGNORED_ABBREVIATIONS_WITH_STANDARD_PUNCTUATION_LIST));
             }
         }
 

@@ -231,7 +231,7 @@ namespace Symenex.EditingMistakes
         public bool CheckIfNavigationActive(GroupWordsIQ groupWordsIQ)
         {
             // Null and empty word lists both disable the menu entry.
-            return (groupWordsIQ.Words != null && groupWordsIQ.Words.Count > 0); ;
+            return groupWordsIQ.Words != null && groupWordsIQ.Words.Count > 0;
         }
         #endregion
     }
