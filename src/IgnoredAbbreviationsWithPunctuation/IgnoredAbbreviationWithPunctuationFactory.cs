@@ -21,14 +21,13 @@ namespace Symenex.EditingMistakes.IgnoredAbbreviationsWithPunctuation
 			string userWhoIgnoredError = this.GetValue(ignoredErrorXml, UserWhoIgnoredErrorStartTag, UserWhoIgnoredErrorEndTag);
 			string positionedParagraphId = this.GetValue(ignoredErrorXml, PositionedParagraphIdStartTag, PositionedParagraphIdEndTag);
 
-			var item = new IgnoredAbbreviationWithPunctuation(id)
+			return new IgnoredAbbreviationWithPunctuation(id)
 			           	{
 							AbbreviationWithPunctuation = new AbbreviationWithPunctuation(abbreviationWithPuntuation),
 							DateWhenItemWasIgnored = dateWhenErrorWasIgnored,
 							UserWhoIgnoredItem = userWhoIgnoredError,
 							SerializedPositionedParagraphId = positionedParagraphId
 			           	};
-			return item;
 		}
 
 		/// <summary>

@@ -47,8 +47,7 @@ namespace Symenex.EditingMistakes.Views
       {
         get
         {
-          EditingMistakesSettings parentDialog = _parentDialog.Target as EditingMistakesSettings;
-          return parentDialog;
+          return _parentDialog.Target as EditingMistakesSettings;
         }
         set { _parentDialog = new WeakReference(value); }
       }
