@@ -103,9 +103,9 @@ namespace Symenex.EditingMistakes
             List<GroupWordsIQ> abbreviatonsWithPunctuationExcludingIgnoredOnes =
                       GetAbbreviatonsWithPunctuationExcludingIgnoredOnes(dataObjectIQ, instancesOfAbbreviationWithPunctuation);
 
-            List<GroupWordsIQ> allAbbreviations = (List<GroupWordsIQ>)dataObjectIQ.GetRunData(Common.eAbbreviationWithPuntuationListType.ABBREVIATIONS_WITH_PUNCTUATION_NOT_IGNORED_LIST.ToString());
-            allAbbreviations.Clear();
-            allAbbreviations.AddRange(abbreviatonsWithPunctuationExcludingIgnoredOnes);
+            List<GroupWordsIQ> notIgnoredAbbreviations = (List<GroupWordsIQ>)dataObjectIQ.GetRunData(Common.eAbbreviationWithPuntuationListType.ABBREVIATIONS_WITH_PUNCTUATION_NOT_IGNORED_LIST.ToString());
+            notIgnoredAbbreviations.Clear();
+            notIgnoredAbbreviations.AddRange(abbreviatonsWithPunctuationExcludingIgnoredOnes);
         }
 
         private List<GroupWordsIQ> GetAbbreviatonsWithPunctuationExcludingIgnoredOnes(DataObjectIQ dataObjectIQ, IEnumerable<GroupWordsIQ> instancesOfAbbreviationWithPunctuation)
@@ -138,15 +138,15 @@ namespace Symenex.EditingMistakes
         {
             IgnoredAbbreviationWithPunctuationList ignoredAbbreviationWithPunctuationList;
             GetCachedIgnoredErrorLists(dataObjectIQ, out ignoredAbbreviationWithPunctuationList);
-            List<GroupWordsIQ> abbreviatonsWithPunctuationExcludingIgnoredOnes = new List<GroupWordsIQ>();
+            List<GroupWordsIQ> ignoredAbbreviationsWithPunctuation = new List<GroupWordsIQ>();
             foreach (GroupWordsIQ abbreviation in instancesOfAbbreviationWithPunctuation)
             {
                 if (AbbreviationFoundInIgnoredErrorList(ignoredAbbreviationWithPunctuationList, abbreviation))
                 {
-                    abbreviatonsWithPunctuationExcludingIgnoredOnes.Add(abbreviation);
+                    ignoredAbbreviationsWithPunctuation.Add(abbreviation);
                 }
             }
-            return abbreviatonsWithPunctuationExcludingIgnoredOnes;
+            return ignoredAbbreviationsWithPunctuation;
         }
 
         /// <summary>
@@ -369,11 +369,11 @@ namespace Symenex.EditingMistakes
                         {
                             // A new group is built over the candidate's words, and its type is
                             // then overwritten.
-                            GroupWordsIQ paragraphLastWordsIQ = new GroupWordsIQ(candidate.Words, eGroupWordsIQType.Summary, dispatcher);
-                            paragraphLastWordsIQ.Type = eGroupWordsIQType.Description_Wordds;
+                            GroupWordsIQ abbreviationWordsIQ = new GroupWordsIQ(candidate.Words, eGroupWordsIQType.Summary, dispatcher);
+                            abbreviationWordsIQ.Type = eGroupWordsIQType.Description_Wordds;
                             bool boolCreated = false;
                             bool boolMergedWithExisting = false;
-                            descriptionIQ.AddDefinitionInstance(periodWord, ref boolCreated, paragraphLastWordsIQ, ref boolMergedWithExisting);
+                            descriptionIQ.AddDefinitionInstance(periodWord, ref boolCreated, abbreviationWordsIQ, ref boolMergedWithExisting);
                             // The candidate is disposed only when its words were merged into an
                             // existing instance.
                             if (boolMergedWithExisting) candidate.Dispose();
@@ -385,9 +385,9 @@ namespace Symenex.EditingMistakes
 
         private static bool HasNumbers(string str)
         {
-            foreach (char o in str)
+            foreach (char character in str)
             {
-                if (o >= '0' && o <= '9') return true;
+                if (character >= '0' && character <= '9') return true;
             }
             return false;
         }

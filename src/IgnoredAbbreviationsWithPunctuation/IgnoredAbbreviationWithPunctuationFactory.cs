@@ -51,23 +51,23 @@ namespace Symenex.EditingMistakes.IgnoredAbbreviationsWithPunctuation
 		public override IEnumerable<IgnoredItem> GetIgnoredItems(string ignoredItemXml)
 		{
 			var ignoredAbbreviationWithPunctuationList = new List<IgnoredAbbreviationWithPunctuation>();
-			string terminologyIgnoredXmlErrorLooStartTag = string.Format("{0}AbbreviationCheckerIgnoredError{1}", "&lt;", "&gt;");
-			string terminologyIgnoredXmlErrorLooEndTag = string.Format("{0}/AbbreviationCheckerIgnoredError{1}", "&lt;", "&gt;");
-			int indexOfStartTagToUse = ignoredItemXml.IndexOf(terminologyIgnoredXmlErrorLooStartTag, StringComparison.Ordinal);
-			int indexOfEndTagToUse = ignoredItemXml.IndexOf(terminologyIgnoredXmlErrorLooEndTag, StringComparison.Ordinal);
+			string ignoredErrorStartTag = string.Format("{0}AbbreviationCheckerIgnoredError{1}", "&lt;", "&gt;");
+			string ignoredErrorEndTag = string.Format("{0}/AbbreviationCheckerIgnoredError{1}", "&lt;", "&gt;");
+			int indexOfStartTagToUse = ignoredItemXml.IndexOf(ignoredErrorStartTag, StringComparison.Ordinal);
+			int indexOfEndTagToUse = ignoredItemXml.IndexOf(ignoredErrorEndTag, StringComparison.Ordinal);
 			var itemXmlToParse = ignoredItemXml;
 			while(indexOfStartTagToUse != -1)
 			{
 				// Takes the text between the tags. The start tag is 39 characters long, so with
 				// the start at 0 and the end tag at 50 this is Substring(39, 11).
-				var valueWithoutMainTags = itemXmlToParse.Substring(indexOfStartTagToUse + terminologyIgnoredXmlErrorLooStartTag.Length, indexOfEndTagToUse - (indexOfStartTagToUse + terminologyIgnoredXmlErrorLooStartTag.Length));
+				var valueWithoutMainTags = itemXmlToParse.Substring(indexOfStartTagToUse + ignoredErrorStartTag.Length, indexOfEndTagToUse - (indexOfStartTagToUse + ignoredErrorStartTag.Length));
 				ignoredAbbreviationWithPunctuationList.Add(this.GetIgnoredItem(valueWithoutMainTags) as IgnoredAbbreviationWithPunctuation);
 				// Cutting after the end tag rebases both indexes on the remaining text, so each
 				// block is read once. A start tag with no end tag after it leaves the end at -1,
 				// and Substring throws.
-				itemXmlToParse = itemXmlToParse.Substring(terminologyIgnoredXmlErrorLooEndTag.Length + indexOfEndTagToUse);
-				indexOfStartTagToUse = itemXmlToParse.IndexOf(terminologyIgnoredXmlErrorLooStartTag, StringComparison.Ordinal);
-				indexOfEndTagToUse = itemXmlToParse.IndexOf(terminologyIgnoredXmlErrorLooEndTag, StringComparison.Ordinal);
+				itemXmlToParse = itemXmlToParse.Substring(ignoredErrorEndTag.Length + indexOfEndTagToUse);
+				indexOfStartTagToUse = itemXmlToParse.IndexOf(ignoredErrorStartTag, StringComparison.Ordinal);
+				indexOfEndTagToUse = itemXmlToParse.IndexOf(ignoredErrorEndTag, StringComparison.Ordinal);
 			}
 			return ignoredAbbreviationWithPunctuationList;
 		}

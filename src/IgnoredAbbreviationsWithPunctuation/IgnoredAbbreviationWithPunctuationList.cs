@@ -47,9 +47,9 @@ namespace Symenex.EditingMistakes.IgnoredAbbreviationsWithPunctuation
 		/// <summary>
 		/// The comparison is ordinal, so ids that differ only in case do not match.
 		/// </summary>
-		private bool PositionedParagraphIdMatches(IgnoredAbbreviationWithPunctuation ignoredAbbreviationWithPunctuation, IgnoredAbbreviationWithPunctuation ignoredAbbreviationWithPunctuation_)
+		private bool PositionedParagraphIdMatches(IgnoredAbbreviationWithPunctuation ignoredAbbreviationWithPunctuation, IgnoredAbbreviationWithPunctuation otherIgnoredAbbreviationWithPunctuation)
 		{
-			return string.Compare(ignoredAbbreviationWithPunctuation.SerializedPositionedParagraphId, ignoredAbbreviationWithPunctuation_.SerializedPositionedParagraphId, StringComparison.Ordinal) == 0;
+			return string.Compare(ignoredAbbreviationWithPunctuation.SerializedPositionedParagraphId, otherIgnoredAbbreviationWithPunctuation.SerializedPositionedParagraphId, StringComparison.Ordinal) == 0;
 		}
 	}
 }

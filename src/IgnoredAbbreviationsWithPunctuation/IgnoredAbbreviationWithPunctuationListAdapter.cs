@@ -18,7 +18,7 @@ namespace Symenex.EditingMistakes.IgnoredAbbreviationsWithPunctuation
 		/// Reports any two items as matching. IgnoredAbbreviationWithPunctuationList compares
 		/// paragraph id and text itself.
 		/// </summary>
-		protected override bool IgnoredItemMatches(IgnoredItem ignoredTerm, IgnoredItem ignoredTerm_)
+		protected override bool IgnoredItemMatches(IgnoredItem ignoredTerm, IgnoredItem otherIgnoredTerm)
 		{
 			return true;
 		}
